@@ -12,13 +12,13 @@ namespace ASP
     using System.Web.WebPages;
     
     #line 1 "..\..\Views\Historia_Clinica\Edit.cshtml"
-    using TordeNix.Controllers;
+    using WebParaSelritro.Controllers;
     
     #line default
     #line hidden
     
     #line 2 "..\..\Views\Historia_Clinica\Edit.cshtml"
-    using TordeNix.Models;
+    using WebParaSelritro.Models;
     
     #line default
     #line hidden
