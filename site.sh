@@ -59,7 +59,7 @@ start_site() {
     fi
     [ -f "$RUN/nginx.pid" ] && kill -0 "$(cat "$RUN/nginx.pid")" 2>/dev/null || nginx -p "$ROOT/" -c "$ROOT/nginx.conf" -e "$RUN/nginx-error.log"
     for _ in $(seq 120); do
-        curl -s -o /dev/null "$URL/Historia_Clinica/Edit/1" && return 0
+        curl -sf -o /dev/null "$URL/Historia_Clinica/Edit/1" && return 0
         sleep 1
     done
     echo "the site did not answer; see $RUN/fastcgi.log" >&2

@@ -1,5 +1,7 @@
+using System.IO;
 using System.Net;
 using System.Web.Mvc;
+using Microsoft.EntityFrameworkCore;
 using WebParaSelritro.Models;
 
 namespace WebParaSelritro.Controllers
@@ -19,6 +21,29 @@ namespace WebParaSelritro.Controllers
             if (historia_Clinica == null)
             {
                 return HttpNotFound();
+            }
+            return View(historia_Clinica);
+        }
+
+        // POST: Historia_Clinica/Edit/5
+        // A file posted in Archivo replaces the signature; without one, the form's hidden Firma keeps it.
+        [HttpPost]
+        [ValidateAntiForgeryToken]
+        public ActionResult Edit(Historia_Clinica historia_Clinica)
+        {
+            if (ModelState.IsValid)
+            {
+                if (historia_Clinica.Archivo != null)
+                {
+                    using (var firma = new MemoryStream())
+                    {
+                        historia_Clinica.Archivo.InputStream.CopyTo(firma);
+                        historia_Clinica.Firma = firma.ToArray();
+                    }
+                }
+                db.Entry(historia_Clinica).State = EntityState.Modified;
+                db.SaveChanges();
+                return RedirectToAction("Details", "Formulario_S_O", new { id = historia_Clinica.Id_Formulario_S_O });
             }
             return View(historia_Clinica);
         }
