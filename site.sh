@@ -8,6 +8,10 @@ ROOT=$(cd "$(dirname "$0")" && pwd)
 SITE=$ROOT/src/Obrivex_DB
 RUN=$ROOT/.run
 PGDATA=$RUN/pgdata
+# As root, the postgres user runs the database: where it cannot reach this folder, the data lives under /var/tmp.
+if [ "$(id -u)" = 0 ] && ! su postgres -s /bin/sh -c "test -x '$ROOT'"; then
+    PGDATA=/var/tmp/obrivex_db-$(printf %s "$ROOT" | md5sum | cut -c1-8)/pgdata
+fi
 PGPORT=5433
 DB=obrivex_form_s_o
 URL=http://127.0.0.1:8080
@@ -69,7 +73,9 @@ start_site() {
 stop() {
     [ -f "$RUN/nginx.pid" ] && nginx -p "$ROOT/" -c "$ROOT/nginx.conf" -e "$RUN/nginx-error.log" -s stop 2>/dev/null || true
     if [ -f "$RUN/fastcgi.pid" ]; then
-        kill "$(cat "$RUN/fastcgi.pid")" 2>/dev/null || true
+        local pid; pid=$(cat "$RUN/fastcgi.pid")
+        kill "$pid" 2>/dev/null || true
+        for _ in $(seq 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
         rm -f "$RUN/fastcgi.pid"
     fi
     [ -d "$PGDATA" ] && as_postgres "$(command -v pg_ctl) -D '$PGDATA' -m fast stop" >/dev/null 2>&1 || true
