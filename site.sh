@@ -8,17 +8,18 @@ ROOT=$(cd "$(dirname "$0")" && pwd)
 SITE=$ROOT/src/Obrivex_DB
 RUN=$ROOT/.run
 PGDATA=$RUN/pgdata
+
+as_postgres() {
+    if [ "$(id -u)" = 0 ]; then (cd / && su postgres -s /bin/sh -c "$*"); else sh -c "$*"; fi
+}
+
 # As root, the postgres user runs the database: where it cannot reach this folder, the data lives under /var/tmp.
-if [ "$(id -u)" = 0 ] && ! su postgres -s /bin/sh -c "test -x '$ROOT'"; then
+if [ "$(id -u)" = 0 ] && ! as_postgres "test -x '$ROOT'"; then
     PGDATA=/var/tmp/obrivex_db-$(printf %s "$ROOT" | md5sum | cut -c1-8)/pgdata
 fi
 PGPORT=5433
 DB=obrivex_form_s_o
 URL=http://127.0.0.1:8080
-
-as_postgres() {
-    if [ "$(id -u)" = 0 ]; then su postgres -s /bin/sh -c "$*"; else sh -c "$*"; fi
-}
 
 setup() {
     local packages="mono-complete mono-fastcgi-server4 nginx-light postgresql"
