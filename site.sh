@@ -35,6 +35,10 @@ setup() {
        "$ROOT/node_modules/jquery-validation-unobtrusive/dist/jquery.validate.unobtrusive.js" "$SITE/Scripts/"
 }
 
+run_nginx() {
+    nginx -p "$ROOT/" -c "$ROOT/nginx.conf" -e "$RUN/nginx-error.log" "$@"
+}
+
 build() {
     dotnet build "$SITE/Obrivex_DB.csproj" -nologo -v quiet
 }
@@ -62,7 +66,7 @@ start_site() {
         fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:9000 >"$RUN/fastcgi.log" 2>&1 &
         echo $! >"$RUN/fastcgi.pid"
     fi
-    [ -f "$RUN/nginx.pid" ] && kill -0 "$(cat "$RUN/nginx.pid")" 2>/dev/null || nginx -p "$ROOT/" -c "$ROOT/nginx.conf" -e "$RUN/nginx-error.log"
+    [ -f "$RUN/nginx.pid" ] && kill -0 "$(cat "$RUN/nginx.pid")" 2>/dev/null || run_nginx
     for _ in $(seq 120); do
         curl -sf -o /dev/null "$URL/Historia_Clinica/Edit/1" && return 0
         sleep 1
@@ -72,7 +76,7 @@ start_site() {
 }
 
 stop() {
-    [ -f "$RUN/nginx.pid" ] && nginx -p "$ROOT/" -c "$ROOT/nginx.conf" -e "$RUN/nginx-error.log" -s stop 2>/dev/null || true
+    [ -f "$RUN/nginx.pid" ] && run_nginx -s stop 2>/dev/null || true
     if [ -f "$RUN/fastcgi.pid" ]; then
         local pid; pid=$(cat "$RUN/fastcgi.pid")
         kill "$pid" 2>/dev/null || true

@@ -2,9 +2,7 @@
 // bundles of script files registered by virtual path, and Scripts.Render writing a <script> tag for each file
 // of a bundle (or for the path itself when no bundle has that path), as the real package does with no optimizing.
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
-using System.Web;
 
 namespace System.Web.Optimization
 {
